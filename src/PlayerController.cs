@@ -1494,23 +1494,6 @@ RaycastHit hit_0;
 
 
 
-		if(Input.GetKey(KeyCode.Alpha6))
-
-
-
-		{
-
-
-
-			// Index 5 is past the five-element level arrays.
-			GameGlobalInfo.GlobalInfo.selLevelNo = 5;
-
-
-			Application.LoadLevel("GamePlay");
-
-
-
-		}
 
 
 
