@@ -34,12 +34,12 @@ public static class Program
 			Console.WriteLine("not a number: " + words.Last());
 		else if (command == "click")
 		{
-			var script = Scenes.scripts.FirstOrDefault(s => s && s.GetType().GetMethod(arg, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes) != null);
-			if (script == null)
+			var button = Scenes.scripts.Where(s => s).Select(s => (script: s, method: s.GetType().GetMethod(arg, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes))).FirstOrDefault(b => b.method != null);
+			if (button.method == null)
 				Console.WriteLine("no method " + arg + " here");
 			else
 			{
-				script.GetType().GetMethod(arg).Invoke(script, null);
+				button.method.Invoke(button.script, null);
 				Step();
 			}
 		}
