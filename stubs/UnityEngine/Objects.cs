@@ -108,7 +108,7 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			var v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float f = Screen.height / 2 / MathF.Tan(MathF.PI / 6);
+			float f = Screen.height / 2f / MathF.Tan(MathF.PI / 6);
 			return new Vector3(Screen.width / 2f + v.x * f / v.z, Screen.height / 2f + v.y * f / v.z, v.z);
 		}
 	}
