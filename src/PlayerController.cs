@@ -1336,8 +1336,8 @@ RaycastHit hit_0;
 
 
 
-		// Resets timeScale because the pause that led to this window set it to 0.
-		Time.timeScale = 1.0f;
+		// Undoes the pause that led to this window: time, controls, overlay and music.
+		FadeOutScreen();
 
 
 

@@ -284,7 +284,8 @@ public class JobTests
 		Run("click GamePause", "click ShowExit");
 		Assert.Equal("ExitWin", Windows);
 		Run("click quitNoButtonPress");
-		Assert.Equal(("", 1f), (Windows, Time.timeScale));
+		Assert.Equal(("Controls", 1f, true), (Windows, Time.timeScale, Player.myTouchController.gameObject.activeSelf));
+		Assert.Equal((0f, "music on"), (Player.fadePlane.GetComponent<Renderer>().material.color.a, Engine.reports.Last()));
 		Engine.reports.Clear();
 		Run("click quitYesButtonPress", "click Exit");
 		Assert.Equal(new[] { "quit", "ad exit", "quit" }, Engine.reports);
