@@ -48,6 +48,13 @@ public class JobTests
 	static Vector3 Velocity => Player.GetComponent<Rigidbody>().velocity;
 	static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
+	/// <summary>What a pause took away is back: controls, time, the stick, a clear overlay and the music.</summary>
+	static void AssertPlayingAgain()
+	{
+		Assert.Equal(("Controls", 1f, true), (Windows, Time.timeScale, Player.myTouchController.gameObject.activeSelf));
+		Assert.Equal((0f, "music on"), (Player.fadePlane.GetComponent<Renderer>().material.color.a, Engine.reports.Last()));
+	}
+
 	[Fact]
 	public void Job01_SoundFollowsTheFlagAndPressSoundFlipsIt()
 	{
@@ -262,8 +269,7 @@ public class JobTests
 		Assert.Equal(("PauseWin", 0f, false), (Windows, Time.timeScale, Player.myTouchController.gameObject.activeSelf));
 		Assert.Equal(new[] { "ad interstitial", "music off" }, Engine.reports);
 		Run("click GameResume");
-		Assert.Equal(("Controls", 1f, true), (Windows, Time.timeScale, Player.myTouchController.gameObject.activeSelf));
-		Assert.Equal((0f, "music on"), (Player.fadePlane.GetComponent<Renderer>().material.color.a, Engine.reports.Last()));
+		AssertPlayingAgain();
 	}
 
 	[Fact]
@@ -284,8 +290,7 @@ public class JobTests
 		Run("click GamePause", "click ShowExit");
 		Assert.Equal("ExitWin", Windows);
 		Run("click quitNoButtonPress");
-		Assert.Equal(("Controls", 1f, true), (Windows, Time.timeScale, Player.myTouchController.gameObject.activeSelf));
-		Assert.Equal((0f, "music on"), (Player.fadePlane.GetComponent<Renderer>().material.color.a, Engine.reports.Last()));
+		AssertPlayingAgain();
 		Engine.reports.Clear();
 		Run("click quitYesButtonPress", "click Exit");
 		Assert.Equal(new[] { "quit", "ad exit", "quit" }, Engine.reports);
