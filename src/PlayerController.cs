@@ -156,7 +156,7 @@ public class PlayerController : MonoBehaviour
 
 
 
-	private float currRunSeconds = 0.7f;
+	private float currRunSeconds = runSeconds;
 
 
 
@@ -1201,8 +1201,8 @@ RaycastHit hit_0;
 
 
 
-		// Uses runSeconds (0.7) as the blend factor, giving a 70 percent black overlay.
-		fadePlane.GetComponent<Renderer>().material.color = Color.Lerp (Color.clear,Color.black,(runSeconds));
+		// A 70 percent black overlay.
+		fadePlane.GetComponent<Renderer>().material.color = Color.Lerp (Color.clear,Color.black,0.7f);
 
 
 
