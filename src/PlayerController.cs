@@ -230,7 +230,6 @@ public class PlayerController : MonoBehaviour
 
 
 	{
-		int i=0;
 
 		// Resets the shared state, since static fields keep their values across scene loads.
 		GameGlobalInfo.GlobalInfo.gameState = GameGlobalInfo.GlobalInfo.enumGameState.Ingame;
@@ -606,16 +605,16 @@ public class PlayerController : MonoBehaviour
 		
 	}
 
-RaycastHit hit_0;
+RaycastHit hit;
 	void Update ()
 	{
-		Vector3 fwd = transform.position;
-		Vector3 fwd2 = transform.TransformDirection(1, 0, 0);
+		Vector3 origin = transform.position;
+		Vector3 right = transform.TransformDirection(1, 0, 0);
 		// Probes 2 units along the local x axis; near a Block_R object the player is pushed back
 		// and the rest of this frame's update is skipped.
-		if (Physics.Raycast(fwd,fwd2, out hit_0,2.0f))
+		if (Physics.Raycast(origin,right, out hit,2.0f))
 		{
-			if(hit_0.collider.tag== "Block_R"){
+			if(hit.collider.tag== "Block_R"){
 				transform.Translate(-Vector3.forward * 3 *Time.deltaTime); 
 				return;
 			}
@@ -728,11 +727,11 @@ RaycastHit hit_0;
 
 
 
-					float  distHangars = Vector3.Distance(objs[i].transform.position, transform.position);
+					float  distance = Vector3.Distance(objs[i].transform.position, transform.position);
 
 
 
-					if ( DistanceSee > distHangars )
+					if ( DistanceSee > distance )
 
 
 
@@ -774,7 +773,6 @@ RaycastHit hit_0;
 
 
 
-								float s = Vector3.Distance(transform.position, objs[i].transform.position);
 
 
 
