@@ -213,11 +213,11 @@ public class PlayerController : MonoBehaviour
 
 		// Both sides scale with screen width, so the marker keeps the texture's aspect ratio; an
 		// 800-pixel-wide screen with a 64-pixel texture gives about 30.7 pixels.
-		enemyTargetSize.x = ((float)Screen.width)  * ((float)TargetTexture.width)  * 0.0006f;
+		enemyTargetSize.x = Screen.width * TargetTexture.width * 0.0006f;
 
 
 
-		enemyTargetSize.y = ((float)Screen.width) * ((float)TargetTexture.height) * 0.0006f;
+		enemyTargetSize.y = Screen.width * TargetTexture.height * 0.0006f;
 
 		StartLevel();
 
@@ -747,11 +747,11 @@ RaycastHit hit;
 
 
 
-							dir = (objs[i].transform.position - Camera.main.GetComponent<Camera>().transform.position).normalized;
+							dir = (objs[i].transform.position - Camera.main.transform.position).normalized;
 
 
 
-							float dot2 = Vector3.Dot(dir, Camera.main.GetComponent<Camera>().transform.forward);
+							float dot2 = Vector3.Dot(dir, Camera.main.transform.forward);
 
 
 
@@ -769,7 +769,7 @@ RaycastHit hit;
 
 
 
-								screenPos = Camera.main.GetComponent<Camera>().WorldToScreenPoint(objs[i].transform.position);
+								screenPos = Camera.main.WorldToScreenPoint(objs[i].transform.position);
 
 
 
